@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour
+{
+    public GameObject ball;
+
+    public AudioSource audioSE;
+    public AudioClip effectSE;
+    public AudioClip destroySE;
+
+    public float maxX; //ボールの出現位置
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// The local maxX shadows the field; this.maxX is the half-width of the spawn range.
+    /// </summary>
+    void spawnBall()
+    {
+        //x座標をランダムに生成
+        float maxX = Random.Range(-this.maxX, this.maxX);
+
+        //座標ベクトル作成
+        Vector2 ballpos = new Vector2(maxX, 4.4f);
+
+        audioSE.PlayOneShot(effectSE);
+
+        //ボールを生成
+        Instantiate(ball, ballpos, Quaternion.identity);
+    }
+
+    /// <summary>
+    /// Called by destroyball just before a ball is destroyed.
+    /// </summary>
+    public void DestroySound()
+    {
+        audioSE.PlayOneShot(destroySE);
+    }
+}
