@@ -37,7 +37,7 @@ public static class Program
 
     static Sprite[] Sprites(params string[] names) => names.Select(name => new Sprite { name = name }).ToArray();
 
-    static AudioClip Clip(string name) => new AudioClip { name = name };
+    static AudioClip Clip(string name) => new() { name = name };
 
     public static void Build()
     {
