@@ -71,7 +71,7 @@ public class GameObject : Object
 
     public bool activeInHierarchy => activeSelf && transform.parent?.gameObject.activeInHierarchy != false;
 
-    internal bool dead => destroyAt <= Engine.time || transform.parent?.gameObject.dead == true;
+    internal bool dead => destroyAt <= Engine.time + 1e-6 || transform.parent?.gameObject.dead == true;
 
     public T AddComponent<T>() where T : Component, new()
     {
