@@ -34,8 +34,7 @@ public class missleFollow : MonoBehaviour
         cameraShake = FindObjectOfType<CameraShake>();
         audioSource.PlayOneShot(launchmissileSE);
         SEmanager = GetComponentInParent<soundManager>();
-        // Throws if no object is tagged "bomb" when the missile starts.
-        target = GameObject.FindGameObjectWithTag("bomb").transform;
+        target = GameObject.FindGameObjectWithTag("bomb")?.transform;
         rb = GetComponent<Rigidbody2D>();
         // Set after parenting, so the scale is local to the shooter.
         gameObject.transform.localScale = new Vector2(0.44f, 0.22f);
@@ -48,7 +47,7 @@ public class missleFollow : MonoBehaviour
     {
         if(wait == false)
         {
-            if(dead == false)
+            if(dead == false && target != null)
             {
                 // Steering: the z of the cross product between the target direction and the nose
                 // gives the turn direction; the sign is flipped to rotate toward the target.

@@ -27,8 +27,8 @@ public class missleShooter : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            // Each click restarts the open animation; overlapping coroutines can close the
-            // launcher early.
+            // Each click restarts the open animation.
+            StopAllCoroutines();
             StartCoroutine(OpenCloseLauncher());
             // Parented so the missile's GetComponentInParent finds this soundManager.
             Instantiate(missle).transform.SetParent(this.gameObject.transform);

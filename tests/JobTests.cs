@@ -1,4 +1,3 @@
-// One test a job of shared/JOBS.md, through the example's scene and commands.
 using System;
 using System.IO;
 using System.Linq;
@@ -87,6 +86,9 @@ public class JobTests
         Assert.True(Count("sound explosion") == 1 && Count("particles explosion") == 1 && !Place("Main Camera").Equals(default(Vector3)));
         Run("wait 3");
         Assert.False(Alive(missile));
+        GameObject.Find("bomb").tag = null;
+        Run("click", "wait 3");
+        Assert.True(Count("particles smoke") == 2 && Place("missile(Clone)").y < -1);
     }
 
     [Fact]

@@ -17,7 +17,7 @@ public class Object
         gameObject.destroyAt = Math.Min(gameObject.destroyAt, Engine.time + t);
     }
 
-    // Copies the object and its children; fields that point into the original point into the copy.
+    // Fields that point into the original point into the copy.
     public static GameObject Instantiate(GameObject original, Vector3? position = null, Quaternion? rotation = null)
     {
         var copies = new Dictionary<object, object>();
@@ -125,6 +125,8 @@ public class MonoBehaviour : Component
     }
 
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine, Engine.time);
+
+    public void StopAllCoroutines() => Engine.timers.RemoveAll(t => t.owner == this);
 }
 
 public class Transform : Component
@@ -160,7 +162,7 @@ public class Transform : Component
 public static class Engine
 {
     internal static List<GameObject> objects = new();
-    static List<(MonoBehaviour owner, double due, IEnumerator routine)> timers = new();
+    internal static List<(MonoBehaviour owner, double due, IEnumerator routine)> timers = new();
     static HashSet<MonoBehaviour> started = new();
     internal static double time;
 

@@ -1,5 +1,4 @@
-// Stands in for UnityEngine: vectors, random numbers, time, input, the log, attributes, the camera,
-// 2D physics, sprites, sound and particles.
+// Stands in for UnityEngine: value types, input, the camera, 2D physics, sprites, sound.
 using System;
 
 namespace UnityEngine;
