@@ -17,15 +17,15 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// The local maxX shadows the field; this.maxX is the half-width of the spawn range.
+    /// maxX is the half-width of the spawn range.
     /// </summary>
     void spawnBall()
     {
         //x座標をランダムに生成
-        float maxX = Random.Range(-this.maxX, this.maxX);
+        float x = Random.Range(-maxX, maxX);
 
         //座標ベクトル作成
-        Vector2 ballpos = new Vector2(maxX, 4.4f);
+        Vector2 ballpos = new Vector2(x, 4.4f);
 
         audioSE.PlayOneShot(effectSE);
 
