@@ -51,10 +51,10 @@ public class missleFollow : MonoBehaviour
             {
                 // Steering: the z of the cross product between the target direction and the nose
                 // gives the turn direction; the sign is flipped to rotate toward the target.
-                Vector2 pos = (Vector2)target.position - rb.position;
-                pos.Normalize();
+                Vector2 direction = (Vector2)target.position - rb.position;
+                direction.Normalize();
 
-                float rotateAmount = Vector3.Cross(pos, transform.up).z;
+                float rotateAmount = Vector3.Cross(direction, transform.up).z;
                 rb.angularVelocity = -rotateAmount * rotatespeed;
                 // Overwrites velocity each step, so the launch impulse and gravity have no effect
                 // once homing begins.
@@ -76,8 +76,8 @@ public class missleFollow : MonoBehaviour
             explosionEF.Play();
             cameraShake.ShakeCamera(0.2f, 0.7f);
             dead = true;
-            var EF = smokeEF.emission;
-            EF.enabled = false;
+            var emission = smokeEF.emission;
+            emission.enabled = false;
             // Delayed so the explosion and fading smoke can finish.
             Destroy(gameObject, 3f);
             deadnum++;
