@@ -36,8 +36,7 @@ public class cloudsrandomspawn : MonoBehaviour
     {
         //ランダムな数
         int randnum = Random.Range(0, clouds.Length);
-        // Vertical spawn height for the new cloud.
-        float rand = Random.Range(3f, 4.5f);
+        float height = Random.Range(3f, 4.5f);
 
         // Overwrites the serialized cloudOBJ reference on every spawn.
         cloudOBJ = new GameObject("cloud" + randnum.ToString());
@@ -51,7 +50,7 @@ public class cloudsrandomspawn : MonoBehaviour
         rb.constraints = RigidbodyConstraints2D.FreezeRotation;
         rb.gravityScale = 0f;
 
-        rb.transform.SetPositionAndRotation(new Vector2(-12, rand), Quaternion.identity);
+        rb.transform.SetPositionAndRotation(new Vector2(-12, height), Quaternion.identity);
         // Rerolled after spawning, so it sets the push for this cloud; the serialized value only
         // applies before the first spawn.
         randspeed = Random.Range(5, 10);
