@@ -4,7 +4,7 @@ public class destroyball : MonoBehaviour
 {
     PlayerController playerController;
 
-    int i = 0;
+    int collisionCount = 0;
     void Start()
     {
         playerController = GameObject.Find("PlayerController").GetComponent<PlayerController>();
@@ -17,10 +17,10 @@ public class destroyball : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        i++;
+        collisionCount++;
         // Only the first collision of any kind counts; if that first contact is not the floor, the
         // ball is never auto-removed.
-        if (collision.gameObject.tag == "floor" && i == 1)
+        if (collision.gameObject.tag == "floor" && collisionCount == 1)
         {
             Debug.Log("des");
             Invoke("destroy", 2.0f);
@@ -29,7 +29,7 @@ public class destroyball : MonoBehaviour
 
     private void destroy()
     {
-        i = 0;
+        collisionCount = 0;
         playerController.DestroySound();
         Destroy(gameObject);
 
